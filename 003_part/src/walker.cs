@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps a layer mask.
+/// </summary>
+public class Walker : MonoBehaviour
+{
+    public LayerMask mask;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the worm's speed value.
+/// </summary>
+public class worm : MonoBehaviour
+{
+    public float speed;
+}

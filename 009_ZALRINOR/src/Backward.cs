@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.AI;
+
+/// <summary>
+/// Moves along world axes, so the agent's facing has no effect.
+/// </summary>
+[CreateAssetMenu(fileName = "Backward", menuName = "Behaviours/Movement/Backward")]
+public class Backward : ScriptableObject, IBasicBehaviour
+{
+    [SerializeField] private int multiplier = 1;
+
+    public void doBehaviour(NavMeshAgent agent)
+    {
+        Vector3 target = agent.transform.position + Vector3.back * multiplier;
+        // A multiplier of 0 gives no move, and a negative one reverses it.
+        if (target != agent.transform.position)
+        {
+            agent.SetDestination(target);
+        }        
+    }
+}
