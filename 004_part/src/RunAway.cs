@@ -1,8 +1,7 @@
 using UnityEngine;
 using UnityEngine.AI;
 
-[CreateAssetMenu(fileName = "RunAway", menuName = "Behaviours/Movement/Run Away")]
-public class RunAway : ScriptableObject, IBasicBehaviour
+public partial class RunAway : ScriptableObject, IBasicBehaviour
 {
     /// <summary>
     /// Moves straight away from the nearest target at full speed. Throws when no "target" object

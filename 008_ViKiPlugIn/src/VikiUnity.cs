@@ -166,6 +166,8 @@ namespace ViKiPlugIn
 
 		public int frameRate = 60;
 
+		public VikiOperationModes VikiOperationModes;
+
 		Vector3 originCamLocation = new Vector3(0, 0, 0);
 		Quaternion originCamRotation = Quaternion.Euler(0, 0, 0);
 

@@ -1,0 +1,5 @@
+// Placeholder: the scene Viki is written here.
+public static partial class Scenes
+{
+    public static void Viki() { }
+}
