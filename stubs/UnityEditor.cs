@@ -2,6 +2,7 @@
 // program's editor scripts and the example call.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEditor
@@ -37,11 +38,12 @@ namespace UnityEditor
         /// <summary>The object being inspected; set by the host.</summary>
         public UnityEngine.Object target { get; set; }
 
-        /// <summary>Draws the target's public instance fields, one line each.</summary>
+        /// <summary>Draws the target's serialized fields (public or [SerializeField]), one line each.</summary>
         public virtual void OnInspectorGUI()
         {
             if (target == null) return;
-            foreach (var field in target.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            foreach (var field in target.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+                .Where(f => f.IsPublic || f.IsDefined(typeof(UnityEngine.SerializeField), false)))
                 EditorGUILayout.LabelField($"{field.Name}: {field.GetValue(target)}");
         }
     }
