@@ -39,7 +39,10 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public float volume { get; set; } = 1;
+        float level = 1;
+
+        // As in the engine, the volume stays within 0 and 1.
+        public float volume { get => level; set => level = Mathf.Clamp01(value); }
 
         // The stand-in's own record of the last one-shot clip, for the host to show.
         public AudioClip lastOneShot { get; private set; }
@@ -92,7 +95,19 @@ namespace UnityEngine.Video
     // Plays a clip in game time: once, or over and over when looping.
     public class VideoPlayer : Behaviour
     {
-        public VideoClip clip { get; set; }
+        VideoClip current;
+
+        // A new clip plays from its start.
+        public VideoClip clip
+        {
+            get => current;
+            set
+            {
+                if (value != current) time = 0;
+                current = value;
+            }
+        }
+
         public bool isLooping { get; set; }
         public bool isPlaying { get; private set; }
         public double time { get; private set; }
