@@ -81,7 +81,7 @@ public static class Game
     // The screen: each active object with what it shows, then the scene view's gizmo lines.
     static void Look()
     {
-        Console.WriteLine($"Scene {Host.ActiveSceneName}, time {Time.time:F2}");
+        Console.WriteLine($"Scene {Host.ActiveSceneName}, time {Time.time:F2}, target frame rate {Application.targetFrameRate}, vSync {QualitySettings.vSyncCount}");
         foreach (var g in Host.Objects.Where(g => g.activeInHierarchy))
         {
             var shown = g.GetComponentsInChildren<Component>().Where(c => c.gameObject == g).Select(Shows).Where(s => s != null);

@@ -185,6 +185,8 @@ namespace ViKiPlugIn
 
 			modPitch = 0.0f;
 
+			StartCoroutine(changeFramerate());
+
 			string outIp = "127.0.0.1";
 
 			//Loads the Settings from the "settings.txt" that resides in the Unity data directory
