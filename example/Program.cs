@@ -41,7 +41,9 @@ public static class Game
             case "click":
                 object value = null;
                 if (w.Length > 3) value = int.TryParse(w[3], out int n) ? n : (object)Host.FindAsset(w[3]) ?? w[3];
-                Find(Arg(1))?.SendMessage(Arg(2), value);
+                var clicked = Find(Arg(1));
+                if (clicked == null) Console.WriteLine($"No object {Arg(1)} in this scene");
+                else clicked.SendMessage(Arg(2), value);
                 break;
             case "axis":
                 Host.Axes[Arg(1)] = float.Parse(Arg(2), CultureInfo.InvariantCulture);
