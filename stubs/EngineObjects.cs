@@ -47,15 +47,11 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object =>
             Host.Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
 
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
     }
 
     public class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-
-        public static ScriptableObject CreateInstance(string className) =>
-            CreateInstance(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).First(t => t != null));
 
         public static ScriptableObject CreateInstance(Type type)
         {
@@ -73,18 +69,12 @@ namespace UnityEngine
         internal bool active = true;
         internal bool isAsset;
 
-        public GameObject() : this("New Game Object") { }
-
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             isAsset = Host.buildingAsset;
-            components = components ?? Type.EmptyTypes;
-            var t = new Transform();
-            t.gameObject = this;
-            this.components.Add(t);
+            components.Add(new Transform { gameObject = this });
             if (!isAsset) Host.Scene.Add(this);
-            foreach (var c in components) AddComponent(c);
         }
 
         public Transform transform => (Transform)components[0];
@@ -107,11 +97,9 @@ namespace UnityEngine
         internal IEnumerable<GameObject> Subtree() =>
             new[] { this }.Concat(transform.children.SelectMany(c => c.gameObject.Subtree()));
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            var c = (Component)Activator.CreateInstance(type, true);
+            var c = (T)Activator.CreateInstance(typeof(T), true);
             c.gameObject = this;
             components.Add(c);
             Host.Added(c);
@@ -119,7 +107,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             Subtree().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
@@ -136,7 +123,6 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag) =>
             Host.Scene.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
-        public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
     }
 
     public class Component : Object
@@ -181,11 +167,9 @@ namespace UnityEngine
                 if (awoken && gameObject.activeInHierarchy) Host.Call(this, value ? "OnEnable" : "OnDisable");
             }
         }
-
-        public bool isActiveAndEnabled => isEnabled && gameObject.activeInHierarchy;
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -194,9 +178,7 @@ namespace UnityEngine
         public Quaternion localRotation { get; set; } = Quaternion.identity;
 
         public Transform parent { get => parentT; set => SetParent(value); }
-        public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public Vector3 position
         {
@@ -210,8 +192,8 @@ namespace UnityEngine
             set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
+        public Vector3 localEulerAngles => localRotation.eulerAngles;
         public Vector3 up => rotation * Vector3.up;
         public Vector3 right => rotation * Vector3.right;
         public Vector3 forward => rotation * Vector3.forward;
@@ -263,8 +245,6 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-
-    public class WaitForEndOfFrame : YieldInstruction { }
 
     public class MonoBehaviour : Behaviour
     {

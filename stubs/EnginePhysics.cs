@@ -64,16 +64,9 @@ namespace UnityEngine
         internal override Vector2 Extents => new Vector2(radius, radius);
     }
 
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size { get; set; } = new Vector2(1, 1);
-        internal override Vector2 Extents => new Vector2(size.x / 2, size.y / 2);
-    }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public bool isKinematic { get; set; }
 
         internal override void Tick(float dt) => transform.position += velocity * dt;
     }
@@ -98,7 +91,6 @@ namespace UnityEngine.AI
         Vector3 destination;
 
         public float speed { get; set; } = 3.5f;
-        public float stoppingDistance { get; set; }
         public Vector3 velocity { get; set; }
         public bool pathPending => false;
         public float remainingDistance => hasPath ? Vector3.Distance(transform.position, destination) : 0;
@@ -126,10 +118,9 @@ namespace UnityEngine.AI
                 return;
             }
             Vector3 to = destination - transform.position;
-            float left = to.magnitude - stoppingDistance;
-            if (left <= speed * dt)
+            if (to.magnitude <= speed * dt)
             {
-                transform.position += to.normalized * Math.Max(left, 0);
+                transform.position = destination;
                 velocity = Vector3.zero;
             }
             else
