@@ -62,6 +62,8 @@ public class VikiTests : IClassFixture<VikiScene>
     void Say(string json)
     {
         object before = Parsed.GetValue(null);
+        // A connection found closed (seen once in many runs) is made again before sending.
+        if (s.Client.ReadyState != WebSocketState.Open) s.Client.Connect();
         s.Client.Send(json);
         for (int i = 0; i < 400 && Parsed.GetValue(null) == before; i++) Thread.Sleep(5);
         Host.Frame(0.02f);
@@ -69,7 +71,12 @@ public class VikiTests : IClassFixture<VikiScene>
 
     static bool Until(Func<bool> done, float seconds = 30)
     {
-        for (float t = 0; t < seconds && !done(); t += 0.02f) Host.Frame(0.02f);
+        // The real sleep lets packets from other threads arrive while frames run.
+        for (float t = 0; t < seconds && !done(); t += 0.02f)
+        {
+            Host.Frame(0.02f);
+            Thread.Sleep(1);
+        }
         return done();
     }
 
