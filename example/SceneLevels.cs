@@ -44,6 +44,7 @@ public static partial class Scenes
         return t;
     }
 
+    // Sets a component's serialized fields, as the scene file would; the other scenes use it too.
     static T Fill<T>(T c, params (string field, object value)[] fields)
     {
         foreach (var (f, v) in fields) Host.Set(c, f, v);

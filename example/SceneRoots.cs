@@ -27,11 +27,6 @@ public static partial class Scenes
             g.AddComponent<Text>().text = text;
             return g;
         }
-        T Fill<T>(T c, params (string field, object value)[] fields)
-        {
-            foreach (var (f, v) in fields) Host.Set(c, f, v);
-            return c;
-        }
         void Box(GameObject g, Vector3 size, bool trigger)
         {
             var c = g.AddComponent<BoxCollider>();

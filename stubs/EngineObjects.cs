@@ -114,7 +114,9 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value = null)
         {
             var args = value == null ? new object[0] : new[] { value };
-            if (!components.OfType<MonoBehaviour>().ToList().Select(c => Host.Call(c, methodName, args)).ToList().Contains(true))
+            bool received = false;
+            foreach (var c in components.OfType<MonoBehaviour>().ToList()) received |= Host.Call(c, methodName, args);
+            if (!received)
                 Debug.LogError($"SendMessage {methodName} has no receiver!");
         }
 
