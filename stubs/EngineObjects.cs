@@ -61,6 +61,9 @@ namespace UnityEngine
             Host.Call(so, "OnEnable");
             return so;
         }
+
+        // A copy with the same field values, as the editor makes when it copies an asset.
+        internal ScriptableObject Copy() => (ScriptableObject)MemberwiseClone();
     }
 
     public sealed class GameObject : Object

@@ -2,6 +2,7 @@
 // program's editor scripts and the example call.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -46,6 +47,34 @@ namespace UnityEditor
                 .Where(f => f.IsPublic || f.IsDefined(typeof(UnityEngine.SerializeField), false)))
                 EditorGUILayout.LabelField($"{field.Name}: {field.GetValue(target)}");
         }
+    }
+
+    /// <summary>
+    /// The editor's assets: one that the host keeps at a resources path lies at
+    /// "Assets/Resources/&lt;path&gt;.asset", and a copy made there loads from that path.
+    /// </summary>
+    public static class AssetDatabase
+    {
+        const string ResourcesFolder = "Assets/Resources/";
+
+        public static string GetAssetPath(UnityEngine.Object assetObject)
+        {
+            var path = UnityEngine.Resources.PathOf(assetObject);
+            return path == null ? "" : ResourcesFolder + path + ".asset";
+        }
+
+        public static bool CopyAsset(string path, string newPath)
+        {
+            if (!path.StartsWith(ResourcesFolder) || !newPath.StartsWith(ResourcesFolder)) return false;
+            if (!(UnityEngine.Resources.Load(ResourcesPath(path)) is UnityEngine.ScriptableObject asset)) return false;
+            var copy = asset.Copy();
+            copy.name = Path.GetFileNameWithoutExtension(newPath);
+            UnityEngine.Resources.Add(ResourcesPath(newPath), copy);
+            return true;
+        }
+
+        static string ResourcesPath(string assetPath) =>
+            Path.ChangeExtension(assetPath.Substring(ResourcesFolder.Length), null);
     }
 
     public enum MessageType

@@ -13,8 +13,8 @@ namespace UnityEditor.XR.Interaction.Toolkit.Utilities.Internal
         public static ScriptableSettingsBase[] instances;
 
         /// <summary>
-        /// Makes each found instance loadable from the resources path its type's attribute names,
-        /// unless an asset is already there, so that it is found even when the user kept it elsewhere.
+        /// Copies each found instance to the resources path its type's attribute names, unless an
+        /// asset is already there, so that it is found even when the user kept it elsewhere.
         /// </summary>
         public static void EnsureInitialized()
         {
@@ -25,7 +25,7 @@ namespace UnityEditor.XR.Interaction.Toolkit.Utilities.Internal
                     continue;
 
                 if (Resources.Load<ScriptableSettingsBase>(attribute.path) == null)
-                    Resources.Add(attribute.path, instance);
+                    AssetDatabase.CopyAsset(AssetDatabase.GetAssetPath(instance), "Assets/Resources/" + attribute.path + ".asset");
             }
         }
     }
