@@ -52,9 +52,22 @@ public static class Game
                 Host.Run(float.Parse(Arg(1), CultureInfo.InvariantCulture));
                 break;
             case "set":
+                // Component.field, or a dotted path into nested serializable fields.
                 var target = Arg(2).Split('.');
-                var component = Find(Arg(1))?.GetComponentsInChildren<Component>(true).FirstOrDefault(c => c.GetType().Name == target[0]);
-                Host.Set(component, target[1], string.Join(' ', w.Skip(3)));
+                var setOn = Find(Arg(1));
+                object owner = setOn?.GetComponentsInChildren<Component>(true).FirstOrDefault(c => c.GetType().Name == target[0]);
+                if (setOn == null) Console.WriteLine($"No object {Arg(1)} in this scene");
+                else if (owner == null) Console.WriteLine($"No component {target[0]} on {Arg(1)}");
+                else
+                    try
+                    {
+                        foreach (var field in target.Skip(1).SkipLast(1)) owner = Host.Get(owner, field);
+                        Host.Set(owner, target[^1], string.Join(' ', w.Skip(3)));
+                    }
+                    catch (MissingFieldException)
+                    {
+                        Console.WriteLine($"No field {Arg(2)} on {Arg(1)}");
+                    }
                 break;
             case "look":
                 Look();
