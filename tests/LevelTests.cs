@@ -101,6 +101,7 @@ public class LevelTests : IDisposable
     {
         Load("Level1");
         for (int i = 0; i < 9; i++) Click("GameLogic ButtonPressStart");
+        Assert.Equal("Round: 9/10", Text("RoundText"));
         Assert.False(Find("LosePanel").activeSelf);
         Assert.DoesNotContain(false, ButtonsOn);
         Click("GameLogic ButtonPressStart");

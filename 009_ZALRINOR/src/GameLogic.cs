@@ -38,6 +38,7 @@ public class GameLogic : MonoBehaviour
         // Buttons are off so the queue cannot change while the foreach runs over it.
         DisableButtons();
         numberOfTurns++;
+        UpdateText();
         foreach (var bso in choosenBehaviourList)
         {
             if(bso is IBasicBehaviour behaviour)
