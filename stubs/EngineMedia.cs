@@ -17,6 +17,7 @@ namespace UnityEngine
         public string deviceName => "Stand-in Camera";
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
     }
 
     public class Material : Object

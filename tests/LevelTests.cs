@@ -221,6 +221,19 @@ public class LevelTests : IDisposable
         Assert.Equal(target == "WinArea", Find("WinPanel").activeSelf);
     }
 
+    // The state asset may load before the scene that holds its target, as in the editor.
+    [Fact]
+    public void GoToFindsATargetThatCameAfterItsAsset()
+    {
+        Game.Setup();
+        Host.AddScene("Level2AfterItsAsset", () => { Resources.Load("States/GoToYellowSphere"); Scenes.Level2(); });
+        Host.Load("Level2AfterItsAsset");
+        Host.Frame(0.02f);
+        Click("StateGameLogic ButtonPressStateGoToYellowSphere");
+        Host.Run(4);
+        Near(Find("YellowSphere").transform.position, Player);
+    }
+
     [Fact]
     public void DijkstraWalksTheCheaperRouteWaypointByWaypoint()
     {

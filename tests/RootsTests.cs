@@ -46,7 +46,10 @@ public class RootsTests : System.IDisposable
         Assert.Equal(.3f, C<AudioSource>("MenuMusic").volume);
         Assert.Equal(0f, C<AudioSource>("GameMusic").volume);
 
-        Play("click Menu StartGame;wait 3");
+        // The zoom starts with the game, however long the menu was shown.
+        Play("wait 3;click Menu StartGame;wait 0.1");
+        Assert.InRange(C<Camera>("Main Camera").orthographicSize, 7.5f, 7.8f);
+        Play("wait 2.9");
         Assert.True(F("Player").activeSelf && F("Water").activeSelf);
         Assert.False(F("MenuPanel").activeSelf);
         Assert.Equal("taDa", C<AudioSource>("MenuMusic").lastOneShot.name);

@@ -45,8 +45,8 @@ public class GreenWorm : MonoBehaviour
         // waits
         yield return new WaitForSeconds(10);
         
-        // finally, performs a recursive call to the original function.
-        yield return StartCoroutine(Move());
+        // finally, starts the original function again and lets this run end.
+        StartCoroutine(Move());
     }
 
     // Update is called once per frame

@@ -7,6 +7,7 @@ public class Menu : MonoBehaviour {
 	public Transform camMenuFocus;
 	public GameObject menuPanel;
 	private bool started;
+	private float startTime;
 	
 	public AudioSource menuMusic;
 	public AudioSource gameMusic;
@@ -41,6 +42,7 @@ public class Menu : MonoBehaviour {
 		
 		cam.GetComponent<CameraFollower>().lerpSpeed = .025f;
 		started = true;
+		startTime = Time.time;
 		
 		menuMusic.PlayOneShot(taDa);
 	}
@@ -49,9 +51,8 @@ public class Menu : MonoBehaviour {
 	void Update() {
 		// move camera
 		if (started) {
-			// This uses Time.time since load, not time since the game started, so the zoom may
-			// already be at size 2 when play begins.
-			cam.GetComponent<Camera>().orthographicSize = Mathf.Lerp(8, 2, .6f * Time.time);
+			// The zoom runs from the moment the game started, whatever time was spent on the menu.
+			cam.GetComponent<Camera>().orthographicSize = Mathf.Lerp(8, 2, .6f * (Time.time - startTime));
 
 			if (menuMusic.volume > 0f) {
 				menuMusic.volume -= Time.deltaTime * audioBlend;

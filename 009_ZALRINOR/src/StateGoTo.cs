@@ -14,6 +14,8 @@ public class StateGoTo : ScriptableObject, IBasicState
     public void Initialize()
     {
         newState = true;
+        // Looked up again on entering the state, as the asset may have loaded before this scene.
+        foundObject = GameObject.Find(target.name);
     }
 
     /// <summary>
