@@ -12,8 +12,8 @@ using ViKiPlugIn;
 using WebSocketSharp;
 using Xunit;
 
-// The scene Viki, loaded once per process (its websocket server never stops), with a real websocket
-// client on ws://127.0.0.1:9080/vikisession.
+// The scene Viki, loaded once for these tests, with a real websocket client on
+// ws://127.0.0.1:9080/vikisession.
 public class VikiScene : IDisposable
 {
     public readonly VikiUnity Viki;
@@ -260,5 +260,44 @@ public class VikiTests : IClassFixture<VikiScene>
         var drawn = EditorGUILayout.Drawn;
         Assert.Contains("tableWidth: 1000", drawn);
         Assert.Equal(new[] { help, "IF a user draws on the tablet THEN USE Fly", "IF nobody draws THEN USE Default" }, drawn.Skip(drawn.Count - 3));
+    }
+}
+
+// The scene Viki started afresh, then left.
+public class VikiStartAndLeaveTests
+{
+    static VikiUnity Load()
+    {
+        Game.Setup();
+        Game.Command("load Viki");
+        Host.Frame(0.02f);
+        return Game.Find("ViKi").GetComponent<VikiUnity>();
+    }
+
+    [Fact]
+    public void LeavingTheSceneFreesTheWebsocketPort()
+    {
+        Load();
+        Game.Command("load Menu");
+        var listener = new TcpListener(IPAddress.Any, 9080);
+        listener.Start();
+        listener.Stop();
+    }
+
+    [Fact]
+    public void SettingsSavedWithWindowsLineEndingsGiveAPlainIp()
+    {
+        string path = Application.dataPath + "/settings.txt";
+        string shipped = File.ReadAllText(path);
+        File.WriteAllText(path, "127.0.0.1\r\n");
+        try
+        {
+            Assert.Equal("127.0.0.1", Load().osc.outIP);
+        }
+        finally
+        {
+            File.WriteAllText(path, shipped);
+            Game.Command("load Menu");
+        }
     }
 }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
 using System.Linq;
+using System.Globalization;
 
 using SimpleJSON;
 
@@ -32,24 +33,27 @@ namespace ViKiPlugIn
 		{
 			protected override void OnMessage(MessageEventArgs e)
 			{
-				// Set even when the packet is dropped, so any traffic still resets the idle timer
-				// and marks the connection live.
-				dataNew = true;
-			
-				if (waitToParse == false)
+				lock (parseLock)
 				{
-					// Parsing is skipped while waitToParse is set, so a "map", "user" or "request"
-					// message stays in N until VikiLogic handles it on the main thread and clears
-					// the flag; later packets in between are dropped.
-					N = JSON.Parse(e.Data);
-				
-					if ((N["t"] == "map")||(N["t"] == "user")||(N["t"] == "request"))
+					// Set even when the packet is dropped, so any traffic still resets the idle timer
+					// and marks the connection live.
+					dataNew = true;
+			
+					if (waitToParse == false)
 					{
-						UnityEngine.Debug.Log("Map or User or Request receieved");
-                        waitToParse = true;
+						// Parsing is skipped while waitToParse is set, so a "map", "user" or "request"
+						// message stays in N until VikiLogic handles it on the main thread and clears
+						// the flag; later packets in between are dropped.
+						N = JSON.Parse(e.Data);
+				
+						if ((N["t"] == "map")||(N["t"] == "user")||(N["t"] == "request"))
+						{
+							UnityEngine.Debug.Log("Map or User or Request receieved");
+	                        waitToParse = true;
 					
-					}
+						}
 
+					}
 				}
 			}
 		}
@@ -68,6 +72,9 @@ namespace ViKiPlugIn
 		private static JSONNode N = JSON.Parse("{}");
 
 		private static bool waitToParse = false;
+
+		// Held while a packet is stored or handled, so that N and the flags always belong to one packet.
+		private static readonly object parseLock = new object();
 
 		#endregion
 
@@ -175,6 +182,8 @@ namespace ViKiPlugIn
 
 		Vector3 lookDirection = new Vector3(0, 0, 0);
 
+		WebSocketServer socketServer;
+
 		void Start ()
 		{
 
@@ -199,13 +208,13 @@ namespace ViKiPlugIn
 				string text = (reader.ReadToEnd());
 				reader.Close();		
 
-				// Only the first line of the file is used, as the OSC target IP. If the file is
-				// missing, the IP falls back to 127.0.0.1.
+				// Only the first line of the file is used, as the OSC target IP, without the carriage
+				// return of a Windows line ending. If the file is missing, the IP falls back to 127.0.0.1.
 				string[] p = text.Split('\n');
 
 				print(p[0]);
 
-				outIp = p[0];
+				outIp = p[0].TrimEnd('\r');
 			}
 			catch (Exception e)
 			{
@@ -226,8 +235,15 @@ namespace ViKiPlugIn
 			WebSocketServer Echo = new WebSocketServer(9080);
 
 			Echo.AddWebSocketService<Echo>("/vikisession");
+			socketServer = Echo;
 			
 			Echo.Start();
+		}
+
+		// Stops the websocket server with the component, so its port is free for the next start.
+		void OnDestroy()
+		{
+			if (socketServer != null) socketServer.Stop();
 		}
 
 		// This is an OSC Address Handler method
@@ -368,6 +384,7 @@ namespace ViKiPlugIn
 				}
 			}
 
+			lock (parseLock)
 			if (dataNew == true)
 			{
 
@@ -665,7 +682,7 @@ namespace ViKiPlugIn
 					Camera.GetComponent<Camera>().transform.localRotation = Quaternion.Slerp(Camera.GetComponent<Camera>().transform.localRotation, Quaternion.LookRotation(lookDirection), Time.deltaTime * rotSpeed);
 
 					// Reports x, z and heading over OSC only while a jump is in progress.
-					string theMsg = Camera.GetComponent<Camera>().transform.localPosition.x.ToString() + "," + Camera.GetComponent<Camera>().transform.localPosition.z.ToString() + "," + Camera.GetComponent<Camera>().transform.localEulerAngles.y;
+					string theMsg = Camera.GetComponent<Camera>().transform.localPosition.x.ToString(CultureInfo.InvariantCulture) + "," + Camera.GetComponent<Camera>().transform.localPosition.z.ToString(CultureInfo.InvariantCulture) + "," + Camera.GetComponent<Camera>().transform.localEulerAngles.y.ToString(CultureInfo.InvariantCulture);
 					OscMessage message = OSC.StringToOscMessage(theMsg);
 					osc.Send(message);
 				}
