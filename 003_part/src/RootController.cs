@@ -44,12 +44,12 @@ public class RootController : MonoBehaviour
             float finalAngle = Random.Range(nextGrowAngle.x, nextGrowAngle.y);
             // The z value here is a quaternion component, not degrees in euler form.
             newSegment.transform.rotation = Quaternion.Euler(newSegment.transform.rotation.eulerAngles.x, newSegment.transform.rotation.eulerAngles.y, -r.transform.rotation.z - finalAngle);
-            // Moves the new segment rootOffset units down its own rotated up axis, away from the
-            // parent.
-            Vector3 newPos = -newSegment.transform.up * rootOffset;
-            newSegment.transform.position = r.transform.position + newPos;
+            // Links the segment first, as setting top also places it above the parent, then moves it
+            // rootOffset units down its own rotated up axis, away from the parent.
             Root myRootC = newSegment.GetComponent<Root>();
             myRootC.top = r;
+            Vector3 newPos = -newSegment.transform.up * rootOffset;
+            newSegment.transform.position = r.transform.position + newPos;
             getNewRoot(myRootC, remaining - 1, newSegment.transform.rotation.z);
         }
         else
@@ -57,10 +57,10 @@ public class RootController : MonoBehaviour
             GameObject newSegment = Instantiate(rootSegments[0], r.transform);
             float finalAngle = Random.Range(parentAngle + minMaxAngle.x, parentAngle + minMaxAngle.y);
             newSegment.transform.rotation = Quaternion.Euler(newSegment.transform.rotation.eulerAngles.x, newSegment.transform.rotation.eulerAngles.y, -r.transform.rotation.z - finalAngle);
-            Vector3 newPos = -newSegment.transform.up * rootOffset;
-            newSegment.transform.position = r.transform.position + newPos;
             Root myRootC = newSegment.GetComponent<Root>();
             myRootC.top = r;
+            Vector3 newPos = -newSegment.transform.up * rootOffset;
+            newSegment.transform.position = r.transform.position + newPos;
             // This path passes 0 as the next parent angle, so the range restarts from minMaxAngle
             // alone.
             getNewRoot(myRootC, remaining - 1, 0);
@@ -74,8 +74,8 @@ public class RootController : MonoBehaviour
 
     IEnumerator GrowRoot()
     {
-        // Growth begins from the Root on the first prefab in rootSegments.
-        Root r = rootSegments[0].GetComponent<Root>();
+        // Growth begins from a copy of the first prefab in rootSegments, placed under this object.
+        Root r = Instantiate(rootSegments[0], transform).GetComponent<Root>();
         Instantiate(rootSegments[1], transform);
         getNewRoot(r, length, 0);
         yield return new WaitForSeconds(GameManager.speed);

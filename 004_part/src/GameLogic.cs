@@ -140,7 +140,6 @@ public class GameLogic : MonoBehaviour
         toMake2 = (IBasicBehaviour)ScriptableObject.CreateInstance("Rightward");
         if (this.GetComponent<StateGameLogic>().state is StateGoTo _stateGoTo)
         {
-            // Both behaviours set velocity, so only the last one in the array takes effect.
             _stateGoTo.behaviours = new IBasicBehaviour[] { toMake1 , toMake2};
             _stateGoTo.finalWaypoint = null;
             _stateGoTo.Initialize();

@@ -9,7 +9,7 @@ public class ShootRight : ScriptableObject, IBasicBehaviour
         agent.velocity = Vector3.zero;
         GameObject closestTarget = AimLogic.FindClosestTarget(agent.transform.position);
         agent.transform.LookAt(closestTarget.transform.position);
-        // A quarter turn about Y after facing the target puts the right side toward it.
-        agent.transform.Rotate(0f, 90f, 0f);
+        // A quarter turn back about Y after facing the target puts the right side toward it.
+        agent.transform.Rotate(0f, -90f, 0f);
     }
 }

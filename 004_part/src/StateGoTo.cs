@@ -30,10 +30,15 @@ public class StateGoTo : ScriptableObject, IBasicState
         // example, waypoints 2 units apart allow movement, but waypoints 4 units apart do not.
         if ((closestWaypoint.transform.position - this.finalWaypoint.transform.position).magnitude < 3f)
         {
+            // Each behaviour sets velocity outright, so their velocities are added up: forward and
+            // right together move diagonally.
+            Vector3 velocity = Vector3.zero;
             foreach (IBasicBehaviour behaviour in behaviours)
             {
                 behaviour.doBehaviour(agent);
+                velocity += agent.velocity;
             }
+            agent.velocity = velocity;
         }
     }
 }
