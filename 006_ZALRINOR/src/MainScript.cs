@@ -17,9 +17,14 @@ namespace ZALRINOR
 
         public VideoPlayer video_player;
         public Slide[] slides;
+        // The copy of the opening slide that the idle timer last played.
+        Slide idleSlide;
         public void HandleClickFunction(Slide slide)
         {
-            StartCoroutine(ExecuteCoroutineFunction(slide));
+            // Started by name so that the sequence still running for an earlier slide can be
+            // stopped, and it no longer overwrites the video and buttons of this one.
+            StopCoroutine("ExecuteCoroutineFunction");
+            StartCoroutine("ExecuteCoroutineFunction", slide);
         }
         IEnumerator ExecuteCoroutineFunction(Slide slide)
         {
@@ -36,7 +41,7 @@ namespace ZALRINOR
             // coroutine is ever live.
             if (!slide.isSliderAfterSlide && slide.TimerBOUTONS) { StopCoroutine("Timer"); StartCoroutine("Timer"); }
             video_player.isLooping = true;
-            video_player.clip = slide.isSliderAfterSlide ? slide.videoClip : slidersuivant.videoClip; ;
+            video_player.clip = slide.videoClip;
             video_player.Play();
 
             if (!slide.isSliderAfterSlide)
@@ -85,6 +90,8 @@ namespace ZALRINOR
                         if (child.name == slide2) child.gameObject.SetActive(true);
                 }
             }
+            // Lets the after-timer clip play through before the next slide's video replaces it.
+            yield return new WaitForSeconds((float)video_player.length);
             //slidersuivant video
             video_player.isLooping = true;
             video_player.clip = slidersuivant.videoClip; ;
@@ -130,8 +137,10 @@ namespace ZALRINOR
                 timer += 1;
                 yield return new WaitForSeconds(1);
             }
-            var slide = Instantiate(slides[0]);
-            HandleClickFunction(slide);
+            // The copy made at the last idle return is released, so copies do not pile up.
+            if (idleSlide) Destroy(idleSlide);
+            idleSlide = Instantiate(slides[0]);
+            HandleClickFunction(idleSlide);
             // Reports the idle period to Main after the opening slide is relaunched.
             Main.instance.SimuletInactiveTime();
         }
