@@ -10,7 +10,7 @@ using UnityEditor;
 using UnityEditor.XR.Interaction.Toolkit.Utilities.Internal;
 using UnityEngine;
 
-// The short examples of the libraries in 001 and 002 and of the editor hook in 005.
+// The short examples of the TextureAssets and services core libraries and of the editor hook.
 public static class LibraryExamples
 {
     static LibraryExamples()

@@ -6,8 +6,8 @@ using UnityEditor.XR.Interaction.Toolkit.Utilities.Internal;
 using UnityEngine;
 using Xunit;
 
-// The short examples of the libraries in 001 and 002 and of the editor hook in 005, and the rules
-// they rest on.
+// The short examples of the TextureAssets and services core libraries and of the editor hook, and
+// the rules they rest on.
 public class LibraryTests
 {
     static string Run(Action example)

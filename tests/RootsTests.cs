@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The scene Roots (009_ZALRINOR root and worm game) played through the example's commands, and the
+// The scene Roots (the root and worm game) played through the example's commands, and the
 // rules its jobs rest on.
 public class RootsTests : System.IDisposable
 {
