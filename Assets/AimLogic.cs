@@ -34,7 +34,7 @@ public class AimLogic : MonoBehaviour
     /// Returns null when nothing is tagged "Target". On equal distances the first one found is
     /// kept.
     /// </summary>
-    public static GameObject FindClosestTarget(Vector3 playerDistance)
+    public static GameObject FindClosestTarget(Vector3 playerPosition)
     {
         // Find all target cubes in the scene
         GameObject[] targetCubes = GameObject.FindGameObjectsWithTag("Target");
@@ -46,7 +46,7 @@ public class AimLogic : MonoBehaviour
         // Find the closest target
         foreach (GameObject targetCube in targetCubes)
         {
-            float distanceToPlayer = Vector3.Distance(targetCube.transform.position, playerDistance);
+            float distanceToPlayer = Vector3.Distance(targetCube.transform.position, playerPosition);
 
             // Update closest target if a closer one is found
             if (distanceToPlayer < closestDistance)

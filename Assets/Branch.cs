@@ -19,10 +19,10 @@ public class branch : MonoBehaviour {
     private float addChance;
 
     // recursive way of creating a new branch of roots
-    public void createRoot(int len, float ac) {
-        // The chance drops by ac on every nested call, so deeper branches split less often and the
-        // recursion stops once branchChance falls below zero.
-        branchChance -= ac;
+    public void createRoot(int len, float branchChanceDrop) {
+        // The chance drops by branchChanceDrop on every nested call, so deeper branches split less
+        // often and the recursion stops once branchChance falls below zero.
+        branchChance -= branchChanceDrop;
         transform.rotation = Quaternion.Euler(0, 0, 0);
 
         roots = new List<GameObject>();
@@ -43,7 +43,7 @@ public class branch : MonoBehaviour {
         }
 
         for (int i = 0; i < roots.Count - 1; i++) {
-            // sets the roots to oranize on top of one another with no gaps.
+            // sets the roots to organize on top of one another with no gaps.
             roots[i].transform.SetParent(roots[i + 1].transform);
             roots[i].transform.position = roots[i].transform.parent.transform.position +
                 (this.transform.up * -rootOffset);

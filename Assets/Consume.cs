@@ -15,7 +15,7 @@ public class Consume : MonoBehaviour
     [SerializeField] private GameObject returnToSurface;
     [SerializeField] private GameObject endBox; // victory collider
     public GameObject scoreNum; // text component
-    private int index; // var converted from string
+    private int score; // score read from the text
     private Text scoreText; // score text
     private Text finalScore;
     public bool deactivate;
@@ -24,7 +24,7 @@ public class Consume : MonoBehaviour
     {
         // The score is read back from the shared Text rather than held here, so several nutrients
         // can add to one count.
-        index = int.Parse(scoreNum.GetComponent<Text>().text);
+        score = int.Parse(scoreNum.GetComponent<Text>().text);
         scoreText = scoreNum.GetComponent<Text>();
 
         victory.SetActive(false); // sets the victory card
@@ -50,19 +50,19 @@ public class Consume : MonoBehaviour
     void consumed() // function called when player has triggered the nutrient
     {
         // This re-reads the text because other nutrients may have changed it since Start.
-        index = int.Parse(scoreNum.GetComponent<Text>().text);
+        score = int.Parse(scoreNum.GetComponent<Text>().text);
         
-        index++;
-        scoreText.text = "" + index;
+        score++;
+        scoreText.text = "" + score;
         scoreNum.GetComponent<Text>().text = scoreText.text;
 
         // Ten nutrients unlock the surface exit and pass the score on; each one after that raises
         // it again.
-        if (index >= 10)
+        if (score >= 10)
         {
             returnToSurface.SetActive(true);
             endBox.SetActive(true);
-            endBox.GetComponent<Victory>().scoreNum = index;
+            endBox.GetComponent<Victory>().scoreNum = score;
         }
         // Turning off the nutrient object keeps it from scoring twice.
         nutrient.SetActive(false); // deactivates the nutrient

@@ -98,16 +98,16 @@ public class GameLogic : MonoBehaviour
     void OnEnable()
     {
         DangerCollision.OnDangerCollisionEvent += PlayerLose;
-        WinArea.OnWinAreaEvent += PayerWin;
+        WinArea.OnWinAreaEvent += PlayerWin;
     }
 
     void OnDisable()
     {
         DangerCollision.OnDangerCollisionEvent -= PlayerLose;
-        WinArea.OnWinAreaEvent -= PayerWin;
+        WinArea.OnWinAreaEvent -= PlayerWin;
     }
 
-    void PayerWin()
+    void PlayerWin()
     {
         winPanel.SetActive(true);
         // Stops physics, agent motion and moving hazards.

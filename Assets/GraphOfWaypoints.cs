@@ -14,7 +14,7 @@ public class GraphOfWaypoints : MonoBehaviour
     /// </summary>
     public List<Waypoint> Dijkstra(Waypoint start)
     {
-        // Fronter
+        // Frontier
         List<Waypoint> pendingWaypointsToVisit = new List<Waypoint>();
 
         // Edges
@@ -78,15 +78,15 @@ public class GraphOfWaypoints : MonoBehaviour
     /// </summary>
     private List<Waypoint> ConstructPathFromEnd(Dictionary<Waypoint, Waypoint> bestWaypoint, Waypoint end)
     {
-        List<Waypoint> components = new List<Waypoint>();
+        List<Waypoint> path = new List<Waypoint>();
 
         while (bestWaypoint.ContainsKey(end))
         {
-            components.Insert(0, end);
+            path.Insert(0, end);
             end = bestWaypoint[end];
         }
-        components.Insert(0, end);
-        return components;
+        path.Insert(0, end);
+        return path;
     }
 
     public Waypoint FindNearestWaypoint(Vector3 position)

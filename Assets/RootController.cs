@@ -52,7 +52,7 @@ public class RootController : MonoBehaviour {
         // Each segment is parented to the next one and placed rootOffset below it, so the chain
         // builds downward from the last segment.
         for (int i = 0; i < roots.Count - 1; i++) {
-            // sets the roots to oranize on top of one another with no gaps.
+            // sets the roots to organize on top of one another with no gaps.
             roots[i].transform.SetParent(roots[i + 1].transform);
             roots[i].transform.position = roots[i].transform.parent.transform.position +
                 (this.transform.up * -rootOffset);
@@ -89,7 +89,7 @@ public class RootController : MonoBehaviour {
             yield return new WaitForSeconds(.25f);
         }
         for (int i = 0; i < roots.Count - 1; i++) {
-            // sets the roots to oranize on top of one another with no gaps.
+            // sets the roots to organize on top of one another with no gaps.
             roots[i].transform.SetParent(roots[i + 1].transform);
             roots[i].transform.position = roots[i].transform.parent.transform.position +
                 (this.transform.up * -rootOffset);

@@ -53,15 +53,15 @@ public class StateGameLogic : MonoBehaviour
     void OnEnable()
     {
         DangerCollision.OnDangerCollisionEvent += PlayerLose;
-        WinArea.OnWinAreaEvent += PayerWin;
+        WinArea.OnWinAreaEvent += PlayerWin;
     }
 
     void OnDisable()
     {
         DangerCollision.OnDangerCollisionEvent -= PlayerLose;
-        WinArea.OnWinAreaEvent -= PayerWin;
+        WinArea.OnWinAreaEvent -= PlayerWin;
     }
-    void PayerWin()
+    void PlayerWin()
     {
         winPanel.SetActive(true);
         Time.timeScale = 0;

@@ -8,16 +8,16 @@ public class Victory : MonoBehaviour
    [SerializeField] private GameObject victory;
    [SerializeField] private GameObject endBox; // victory collider
    [SerializeField] private GameObject endScore;
+   private Text scoreText;
    /// <summary>
    /// The score count is set by Consume once ten nutrients are collected; before that it stays 0.
    /// </summary>
-   private Text score;
     public int scoreNum;
    // Start is called before the first frame update
     void Start()
     {
         endScore.SetActive(false);
-        score = endScore.GetComponent<Text>();
+        scoreText = endScore.GetComponent<Text>();
     }
 
         // call this when the win condition is met
@@ -26,9 +26,9 @@ public class Victory : MonoBehaviour
         victory.SetActive(true); // activates the victory card
         player.SetActive(false);
         endScore.SetActive(true);
-        score.text = "Score: " + scoreNum;
-        endScore.GetComponent<Text>().text = score.text;
-        Debug.Log(score.text);
+        scoreText.text = "Score: " + scoreNum;
+        endScore.GetComponent<Text>().text = scoreText.text;
+        Debug.Log(scoreText.text);
         // The reload is called by method name after two seconds, giving time for the victory card
         // to show.
         Invoke("reloadScene", 2);

@@ -10,7 +10,7 @@ public class branch : MonoBehaviour
     public Vector2 minMaxAngle;
     public float branchChance;
 
-    public void createRoot(int len, float ac) 
+    public void createRoot(int len, float branchChanceDrop) 
     {
 
     }

@@ -28,15 +28,15 @@ public partial class AimLogic : MonoBehaviour
     /// Returns the "target"-tagged object nearest the given point. At least one tagged object must
     /// exist, or indexing the empty array throws.
     /// </summary>
-    public static GameObject FindClosestTarget(Vector3 playerDistance)
+    public static GameObject FindClosestTarget(Vector3 playerPosition)
     {
         GameObject[] targets = GameObject.FindGameObjectsWithTag("target");
         GameObject closestTarget = targets[0];
-        float smallestDistance = (closestTarget.transform.position - playerDistance).magnitude;
+        float smallestDistance = (closestTarget.transform.position - playerPosition).magnitude;
 
         foreach (GameObject target in targets)
         {
-            float distanceToPlayer = (target.transform.position - playerDistance).magnitude;
+            float distanceToPlayer = (target.transform.position - playerPosition).magnitude;
 
             // Strict comparison keeps the earlier object on equal distances.
             if (distanceToPlayer < smallestDistance)
