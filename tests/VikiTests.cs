@@ -37,7 +37,7 @@ public class VikiScene : IDisposable
 public class VikiTests : IClassFixture<VikiScene>
 {
     static readonly Vector3 Origin = new Vector3(0, 100, 0);
-    static readonly FieldInfo Parsed = typeof(VikiUnity).GetField("N", BindingFlags.NonPublic | BindingFlags.Static);
+    static readonly FieldInfo Parsed = typeof(VikiUnity).GetField("packet", BindingFlags.NonPublic | BindingFlags.Static);
     readonly VikiScene s;
     readonly VikiUnity v;
     Transform Cam => v.Camera.transform;

@@ -29,7 +29,7 @@ namespace ViKiPlugIn
 		/// Runs on the websocket-sharp thread, so it only writes static fields that VikiLogic reads
 		/// each frame.
 		/// </summary>
-		public class Echo : WebSocketBehavior
+		public class VikiSession : WebSocketBehavior
 		{
 			protected override void OnMessage(MessageEventArgs e)
 			{
@@ -42,11 +42,11 @@ namespace ViKiPlugIn
 					if (waitToParse == false)
 					{
 						// Parsing is skipped while waitToParse is set, so a "map", "user" or "request"
-						// message stays in N until VikiLogic handles it on the main thread and clears
-						// the flag; later packets in between are dropped.
-						N = JSON.Parse(e.Data);
+						// message stays in packet until VikiLogic handles it on the main thread and
+						// clears the flag; later packets in between are dropped.
+						packet = JSON.Parse(e.Data);
 				
-						if ((N["t"] == "map")||(N["t"] == "user")||(N["t"] == "request"))
+						if ((packet["t"] == "map")||(packet["t"] == "user")||(packet["t"] == "request"))
 						{
 							UnityEngine.Debug.Log("Map or User or Request receieved");
 	                        waitToParse = true;
@@ -69,11 +69,11 @@ namespace ViKiPlugIn
 
 		private static bool dataNew = false;
 
-		private static JSONNode N = JSON.Parse("{}");
+		private static JSONNode packet = JSON.Parse("{}");
 
 		private static bool waitToParse = false;
 
-		// Held while a packet is stored or handled, so that N and the flags always belong to one packet.
+		// Held while a packet is stored or handled, so that packet and the flags always go together.
 		private static readonly object parseLock = new object();
 
 		#endregion
@@ -205,16 +205,16 @@ namespace ViKiPlugIn
 				
 				//Read the text from directly from the txt file
 				StreamReader reader = new StreamReader(Application.dataPath +"/"+ path);
-				string text = (reader.ReadToEnd());
+				string text = reader.ReadToEnd();
 				reader.Close();		
 
 				// Only the first line of the file is used, as the OSC target IP, without the carriage
 				// return of a Windows line ending. If the file is missing, the IP falls back to 127.0.0.1.
-				string[] p = text.Split('\n');
+				string[] lines = text.Split('\n');
 
-				print(p[0]);
+				print(lines[0]);
 
-				outIp = p[0].TrimEnd('\r');
+				outIp = lines[0].TrimEnd('\r');
 			}
 			catch (Exception e)
 			{
@@ -230,14 +230,13 @@ namespace ViKiPlugIn
 
 			newLocationInput = Camera.GetComponent<Camera>().transform.localPosition;
 
-			// Listens on every interface on port 9080 at the path /vikisession. The ip and port
-			// fields are not used here.
-			WebSocketServer Echo = new WebSocketServer(9080);
+			// Listens on every interface on port 9080 at the path /vikisession. The ip field is not
+			// used here.
+			socketServer = new WebSocketServer(port);
 
-			Echo.AddWebSocketService<Echo>("/vikisession");
-			socketServer = Echo;
+			socketServer.AddWebSocketService<VikiSession>("/vikisession");
 			
-			Echo.Start();
+			socketServer.Start();
 		}
 
 		// Stops the websocket server with the component, so its port is free for the next start.
@@ -253,9 +252,9 @@ namespace ViKiPlugIn
 
 			// Message layout by type: 0 means position (id, tag, x, y, stage width, stage height),
 			// 1 means a rotation delta, 2 means altitude.
-			float t = message.GetFloat(0);
+			float type = message.GetFloat(0);
 
-			if (t == 0)
+			if (type == 0)
 			{ 
 				float id = message.GetFloat(1);
 				float tag = message.GetFloat(2);
@@ -289,7 +288,7 @@ namespace ViKiPlugIn
 			}
 
 
-			if (t == 1)
+			if (type == 1)
 			{
 				newRotationIn = true;
 				float rot = message.GetFloat(1);
@@ -297,7 +296,7 @@ namespace ViKiPlugIn
 				bankCumlative += rot;
 			}
 
-			if (t == 2)
+			if (type == 2)
 			{
 				altitude = message.GetFloat(1);
 			}
@@ -404,59 +403,59 @@ namespace ViKiPlugIn
 
 				dataNew = false;
 
-				if (N["t"] != null)
+				if (packet["t"] != null)
 				{
-					msgType = N["t"];
+					msgType = packet["t"];
 
 					// Flight fields are applied only when all of them are present. Partial
 					// messages leave the previous values in place.
-					if ((N["t"] != null)&&(N["a"] != null)&&(N["x"] != null)&&(N["xt"] != null)&&(N["yt"] != null) &&(N["y"] != null) && (N["z"] != null) && (N["d"] != null))
+					if ((packet["t"] != null)&&(packet["a"] != null)&&(packet["x"] != null)&&(packet["xt"] != null)&&(packet["yt"] != null) &&(packet["y"] != null) && (packet["z"] != null) && (packet["d"] != null))
 					{
 				
-						roll = N["x"].AsFloat;
-						pitch = N["y"].AsFloat;
-						yaw = N["z"].AsFloat;
+						roll = packet["x"].AsFloat;
+						pitch = packet["y"].AsFloat;
+						yaw = packet["z"].AsFloat;
 
-						altitude = N["a"].AsFloat;	
+						altitude = packet["a"].AsFloat;	
 					
-						xTranslate = N["xt"].AsFloat;
-						yTranslate = N["yt"].AsFloat;
-						clientDrawing = N["d"].AsBool;
+						xTranslate = packet["xt"].AsFloat;
+						yTranslate = packet["yt"].AsFloat;
+						clientDrawing = packet["d"].AsBool;
 					}
 
-					if (N["t"] == "request")
+					if (packet["t"] == "request")
 					{
 						Debug.Log("New Request");
 
-						if (N["t"] != null)
+						if (packet["t"] != null)
 						{
-							bool qr = N["qr"].AsBool;
+							bool qr = packet["qr"].AsBool;
 
 							if (qr)
 							{
-								string e = N["qrCode"];
+								string qrCode = packet["qrCode"];
 
-								Debug.Log("QR found:" + N["qrCode"]);
+								Debug.Log("QR found:" + packet["qrCode"]);
 
 								// A code must be "viki_" plus an index, for example "viki_3"
 								// selects scanLocations[3]. Bad or out-of-range indices are
 								// ignored.
-								if (e.Length > 5)
+								if (qrCode.Length > 5)
 								{
-									string v = e.Substring(0, 5);
+									string header = qrCode.Substring(0, 5);
 
-									if (v == "viki_")
+									if (header == "viki_")
 									{
 
-										Debug.Log("Found ViKi code header:"+v);
+										Debug.Log("Found ViKi code header:"+header);
 
-										string[] p = e.Split('_');
+										string[] parts = qrCode.Split('_');
 
 										int codeIndex;
 
-										if (p.Length > 1 && Int32.TryParse(p[1], out codeIndex) && codeIndex >= 0 && scanLocations.Count > codeIndex)
+										if (parts.Length > 1 && Int32.TryParse(parts[1], out codeIndex) && codeIndex >= 0 && scanLocations.Count > codeIndex)
 										{
-											Debug.Log("Code #:" + p[1]);
+											Debug.Log("Code #:" + parts[1]);
 
 											newLocationInput = scanLocations[codeIndex].transform.localPosition;
 
@@ -472,22 +471,22 @@ namespace ViKiPlugIn
 							}
 						}
 
-						// Frees the Echo handler to parse again. Without this, every later message
+						// Frees the VikiSession handler to parse again. Without this, every later message
 						// would be skipped.
 						waitToParse = false;
 					}
 
-					if (N["t"] == "setting")
+					if (packet["t"] == "setting")
 					{
 						
 						newRotationIn = true;
-						float rot = N["r"];
+						float rot = packet["r"];
 
 						bankCumlative -= rot;
 						
 					}
 
-					if (N["t"] == "user")
+					if (packet["t"] == "user")
 					{
 						Debug.Log("New User now in control!!!!");
 						waitToParse = false;
@@ -503,7 +502,7 @@ namespace ViKiPlugIn
 
 					}
 					
-					if (N["t"] == "map")
+					if (packet["t"] == "map")
 					{
 
 						print("=======================");
@@ -511,8 +510,8 @@ namespace ViKiPlugIn
 						print(browserSent);
 						print("=======================");
 
-						float nx = N["xt"].AsFloat;
-						float ny = N["yt"].AsFloat;
+						float nx = packet["xt"].AsFloat;
+						float ny = packet["yt"].AsFloat;
 
 						newLocationInput.x = map(nx, 0, 1, 0, tableWidth) - (tableWidth / 2);
 						newLocationInput.y = Camera.GetComponent<Camera>().transform.localPosition.y;
@@ -559,10 +558,8 @@ namespace ViKiPlugIn
 
 			Quaternion currentRot = Camera.transform.localRotation;
 
-			Quaternion k = new Quaternion(qRotation.x, qRotation.y, qRotation.z, qRotation.w);
-
 			Vector3 vectorA = currentRot.ToEulerAngles();
-			Vector3 vectorB = k.ToEulerAngles();
+			Vector3 vectorB = qRotation.ToEulerAngles();
 
 			float totalAngle = Vector3.Angle(vectorA, vectorB);
 
