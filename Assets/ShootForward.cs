@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.AI;
 
-[CreateAssetMenuAttribute(fileName = "ShooFtForeward", menuName = "Behaviours/Shoot/Shoot Forward")]
+[CreateAssetMenu(fileName = "ShootForward", menuName = "Behaviours/Shoot/Shoot Forward")]
 public class ShootForward : ScriptableObject, IBasicBehaviour
 {
     [SerializeField] private GameObject projectile;

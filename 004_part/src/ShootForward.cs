@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.AI;
 
-[CreateAssetMenu(fileName = "ShooFtForeward", menuName = "Behaviours/Shoot/Shoot Forward")]
+[CreateAssetMenu(fileName = "ShootForward", menuName = "Behaviours/Shoot/Shoot Forward")]
 public class ShootForward : ScriptableObject, IBasicBehaviour
 {
     public void doBehaviour(NavMeshAgent agent)

@@ -11,7 +11,7 @@ namespace ZALRINOR
     [CreateAssetMenu(menuName = "Slide/New slide")]
     public class Slide : ScriptableObject
     {
-        /* [2] Init Veille */ /* Désactivation + Activation du timer */
+        /* Init Veille */ /* Désactivation + Activation du timer */
         public bool isLoop; // la slide comporte des vidéos en mode loop 
         /// <summary>
         /// When set, reaching this slide starts the idle countdown again from zero.
@@ -22,7 +22,7 @@ namespace ZALRINOR
         /// </summary>
         public bool StopCompteurVeille; // le compteur de veille ne doit pas agir sur ce clique (actuel)
 
-        /* [5] Video Coroutine suivant le timer */
+        /* Video Coroutine suivant le timer */
         public bool isLoopAfterVideo; // le fait que la slide comporte une vidéo en mode loop après la vidéo en elle-même
         /// <summary>
         /// Read only when isLoop is false. The next slide starts once the clip has played once.
@@ -44,7 +44,7 @@ namespace ZALRINOR
         public bool ExecuteFunctionAfterTimer; // active ScriptToExecute lors du changement de slide 
         public GameObject ScriptToExecute; //objet activé par la slide 
 
-        /* [9] ToggleActivation bouton (Avec Timer / sans Timer) */
+        /* ToggleActivation bouton (Avec Timer / sans Timer) */
         public List<string> buttonsToActivate = new List<string>();//activation selon les boutons présent pour cette slide 
         /// <summary>
         /// When false the buttons switch immediately. When true they switch after one second.
