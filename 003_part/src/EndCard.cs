@@ -22,11 +22,11 @@ public class EndCard : MonoBehaviour
         while (transform.GetComponent<TMP_Text>().color.a < 1)
         {
             // Rises at speed units per second only while the fade is running.
-            base.transform.position += new Vector3(0, speed * Time.deltaTime, 0);
-            TMP_Text tX = transform.GetComponent<TMP_Text>();
-            Color col = tX.color;
+            transform.position += new Vector3(0, speed * Time.deltaTime, 0);
+            TMP_Text text = transform.GetComponent<TMP_Text>();
+            Color col = text.color;
             col.a += Time.deltaTime * 0.5f;
-            tX.color = col;
+            text.color = col;
             yield return new WaitForEndOfFrame();
         }
        

@@ -46,30 +46,30 @@ public class RootController : MonoBehaviour
             newSegment.transform.rotation = Quaternion.Euler(newSegment.transform.rotation.eulerAngles.x, newSegment.transform.rotation.eulerAngles.y, -r.transform.rotation.z - finalAngle);
             // Links the segment first, as setting top also places it above the parent, then moves it
             // rootOffset units down its own rotated up axis, away from the parent.
-            Root myRootC = newSegment.GetComponent<Root>();
-            myRootC.top = r;
+            Root newRoot = newSegment.GetComponent<Root>();
+            newRoot.top = r;
             Vector3 newPos = -newSegment.transform.up * rootOffset;
             newSegment.transform.position = r.transform.position + newPos;
-            getNewRoot(myRootC, remaining - 1, newSegment.transform.rotation.z);
+            getNewRoot(newRoot, remaining - 1, newSegment.transform.rotation.z);
         }
         else
         {
             GameObject newSegment = Instantiate(rootSegments[0], r.transform);
             float finalAngle = Random.Range(parentAngle + minMaxAngle.x, parentAngle + minMaxAngle.y);
             newSegment.transform.rotation = Quaternion.Euler(newSegment.transform.rotation.eulerAngles.x, newSegment.transform.rotation.eulerAngles.y, -r.transform.rotation.z - finalAngle);
-            Root myRootC = newSegment.GetComponent<Root>();
-            myRootC.top = r;
+            Root newRoot = newSegment.GetComponent<Root>();
+            newRoot.top = r;
             Vector3 newPos = -newSegment.transform.up * rootOffset;
             newSegment.transform.position = r.transform.position + newPos;
             // This path passes 0 as the next parent angle, so the range restarts from minMaxAngle
             // alone.
-            getNewRoot(myRootC, remaining - 1, 0);
+            getNewRoot(newRoot, remaining - 1, 0);
         }
     }
     float DecreaseBranching(float branching)
     {
         // Each call scales by 0.95, for example 0.4 becomes 0.38.
-        return branching *= 0.95f;
+        return branching * 0.95f;
     }
 
     IEnumerator GrowRoot()

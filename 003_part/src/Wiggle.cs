@@ -11,7 +11,7 @@ public class Wiggle : MonoBehaviour
     private void Update()
     {
         // Turns this body toward the tail each frame.
-        base.transform.LookAt(tail.position);
+        transform.LookAt(tail.position);
     }
 
     private IEnumerator WiggleBody()

@@ -34,10 +34,9 @@ public class GameLogic : MonoBehaviour
         SoundManager.PlaySound(SoundManager.Sound.ButtonPress);
         // Each directional button replaces StateGoTo's behaviours and resets its waypoint lock.
         // Buttons do nothing unless the current state is StateGoTo.
-        IBasicBehaviour toMake = null;
         // CreateInstance by type name; renaming a behaviour class breaks this lookup silently
         // until the cast fails.
-        toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("Rightward");
+        IBasicBehaviour toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("Rightward");
         if (this.GetComponent<StateGameLogic>().state is StateGoTo _stateGoTo)
         {
             _stateGoTo.behaviours = new IBasicBehaviour[]{ toMake };
@@ -50,8 +49,7 @@ public class GameLogic : MonoBehaviour
     {
         //also sound
         SoundManager.PlaySound(SoundManager.Sound.ButtonPress);
-        IBasicBehaviour toMake = null;
-        toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("Leftward");
+        IBasicBehaviour toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("Leftward");
         if (this.GetComponent<StateGameLogic>().state is StateGoTo _stateGoTo)
         {
             _stateGoTo.behaviours = new IBasicBehaviour[] { toMake };
@@ -62,8 +60,7 @@ public class GameLogic : MonoBehaviour
     public void ButtonPressForward()
     {
         SoundManager.PlaySound(SoundManager.Sound.ButtonPress);
-        IBasicBehaviour toMake = null;
-        toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("Foreward");
+        IBasicBehaviour toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("Foreward");
         if (this.GetComponent<StateGameLogic>().state is StateGoTo _stateGoTo)
         {
             _stateGoTo.behaviours = new IBasicBehaviour[] { toMake };
@@ -74,8 +71,7 @@ public class GameLogic : MonoBehaviour
     public void ButtonPressBackward()
     {
         SoundManager.PlaySound(SoundManager.Sound.ButtonPress);
-        IBasicBehaviour toMake = null;
-        toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("Backward");
+        IBasicBehaviour toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("Backward");
         if (this.GetComponent<StateGameLogic>().state is StateGoTo _stateGoTo)
         {
             _stateGoTo.behaviours = new IBasicBehaviour[] { toMake };
@@ -86,8 +82,7 @@ public class GameLogic : MonoBehaviour
     public void ButtonPressShootForeward()
     {
         SoundManager.PlaySound(SoundManager.Sound.ButtonPress);
-        IBasicBehaviour toMake = null;
-        toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("ShootForward");
+        IBasicBehaviour toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("ShootForward");
         if (this.GetComponent<StateGameLogic>().state is StateGoTo _stateGoTo)
         {
             _stateGoTo.behaviours = new IBasicBehaviour[] { toMake };
@@ -98,8 +93,7 @@ public class GameLogic : MonoBehaviour
     public void ButtonPressShootBackward()
     {
         SoundManager.PlaySound(SoundManager.Sound.ButtonPress);
-        IBasicBehaviour toMake = null;
-        toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("ShootBackward");
+        IBasicBehaviour toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("ShootBackward");
         if (this.GetComponent<StateGameLogic>().state is StateGoTo _stateGoTo)
         {
             _stateGoTo.behaviours = new IBasicBehaviour[] { toMake };
@@ -110,8 +104,7 @@ public class GameLogic : MonoBehaviour
     public void ButtonPressShootLeft()
     {
         SoundManager.PlaySound(SoundManager.Sound.ButtonPress);
-        IBasicBehaviour toMake = null;
-        toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("ShootLeft");
+        IBasicBehaviour toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("ShootLeft");
         if (this.GetComponent<StateGameLogic>().state is StateGoTo _stateGoTo)
         {
             _stateGoTo.behaviours = new IBasicBehaviour[] { toMake };
@@ -122,8 +115,7 @@ public class GameLogic : MonoBehaviour
     public void ButtonPressShootRight()
     {
         SoundManager.PlaySound(SoundManager.Sound.ButtonPress);
-        IBasicBehaviour toMake = null;
-        toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("ShootRight");
+        IBasicBehaviour toMake = (IBasicBehaviour)ScriptableObject.CreateInstance("ShootRight");
         if (this.GetComponent<StateGameLogic>().state is StateGoTo _stateGoTo)
         {
             _stateGoTo.behaviours = new IBasicBehaviour[] { toMake };
@@ -134,10 +126,8 @@ public class GameLogic : MonoBehaviour
     public void ButtonPressRightForward()
     {
         SoundManager.PlaySound(SoundManager.Sound.ButtonPress);
-        IBasicBehaviour toMake1 = null;
-        IBasicBehaviour toMake2 = null;
-        toMake1 = (IBasicBehaviour)ScriptableObject.CreateInstance("Foreward");
-        toMake2 = (IBasicBehaviour)ScriptableObject.CreateInstance("Rightward");
+        IBasicBehaviour toMake1 = (IBasicBehaviour)ScriptableObject.CreateInstance("Foreward");
+        IBasicBehaviour toMake2 = (IBasicBehaviour)ScriptableObject.CreateInstance("Rightward");
         if (this.GetComponent<StateGameLogic>().state is StateGoTo _stateGoTo)
         {
             _stateGoTo.behaviours = new IBasicBehaviour[] { toMake1 , toMake2};
@@ -148,10 +138,8 @@ public class GameLogic : MonoBehaviour
     public void ButtonPressLeftForward()
     {
         SoundManager.PlaySound(SoundManager.Sound.ButtonPress);
-        IBasicBehaviour toMake1 = null;
-        IBasicBehaviour toMake2 = null;
-        toMake1 = (IBasicBehaviour)ScriptableObject.CreateInstance("Foreward");
-        toMake2 = (IBasicBehaviour)ScriptableObject.CreateInstance("Leftward");
+        IBasicBehaviour toMake1 = (IBasicBehaviour)ScriptableObject.CreateInstance("Foreward");
+        IBasicBehaviour toMake2 = (IBasicBehaviour)ScriptableObject.CreateInstance("Leftward");
         if (this.GetComponent<StateGameLogic>().state is StateGoTo _stateGoTo)
         {
             _stateGoTo.behaviours = new IBasicBehaviour[] { toMake1, toMake2 };

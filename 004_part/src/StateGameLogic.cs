@@ -59,8 +59,7 @@ public class StateGameLogic : MonoBehaviour
 
         // Initialize is never called here, so goTo stays null and doState throws until something
         // initializes it.
-        StatePathfindDijkstra statePathfindDijkstra = (StatePathfindDijkstra)ScriptableObject.CreateInstance("StatePathfindDijkstra");
-        this.state = statePathfindDijkstra;
+        this.state = ScriptableObject.CreateInstance("StatePathfindDijkstra");
         // set up final waypoint for graph for those not mazes
         if (!SceneManager.GetActiveScene().name.StartsWith("Maze"))
             graph.goalWaypoint = GameObject.FindObjectOfType<WinArea>().gameObject.GetComponent<Waypoint>();
@@ -69,14 +68,12 @@ public class StateGameLogic : MonoBehaviour
     {
         SoundManager.PlaySound(SoundManager.Sound.ButtonPress);
 
-        StateNaiveShooting stateNaiveShooting = (StateNaiveShooting)ScriptableObject.CreateInstance("StateNaiveShooting");
-        this.state = stateNaiveShooting;
+        this.state = ScriptableObject.CreateInstance("StateNaiveShooting");
     }
     public void ButtonPressStatePredictiveShooting()
     {
         SoundManager.PlaySound(SoundManager.Sound.ButtonPress);
 
-        StatePredictiveShooting statePredictiveShooting = (StatePredictiveShooting)ScriptableObject.CreateInstance("StatePredictiveShooting");
-        this.state = statePredictiveShooting;
+        this.state = ScriptableObject.CreateInstance("StatePredictiveShooting");
     }
 }

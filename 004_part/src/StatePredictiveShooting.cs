@@ -11,9 +11,9 @@ public class StatePredictiveShooting : ScriptableObject, IBasicState
         GameObject closestTarget = AimLogic.FindClosestTarget(agent.transform.position);
         // Projectile speed is fixed at 100 units per second. The result is a direction, hence the
         // offset added in LookAt.
-        Vector3 estimatedTargetPosition = AimLogic.PredictDirectionToTargetPosition(closestTarget, agent.transform.position, 100);
+        Vector3 directionToTarget = AimLogic.PredictDirectionToTargetPosition(closestTarget, agent.transform.position, 100);
 
-        agent.transform.LookAt(agent.transform.position + estimatedTargetPosition);
+        agent.transform.LookAt(agent.transform.position + directionToTarget);
     }
     public void Initialize()
     {

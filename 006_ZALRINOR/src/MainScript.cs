@@ -84,17 +84,17 @@ namespace ZALRINOR
                 // matches an entry in buttonsToActivate.
                 foreach (Transform child in boutons)
                     child.gameObject.SetActive(false);
-                foreach (var slide2 in slide.buttonsToActivate)
+                foreach (var buttonName in slide.buttonsToActivate)
                 {
                     foreach (Transform child in boutons)
-                        if (child.name == slide2) child.gameObject.SetActive(true);
+                        if (child.name == buttonName) child.gameObject.SetActive(true);
                 }
             }
             // Lets the after-timer clip play through before the next slide's video replaces it.
             yield return new WaitForSeconds((float)video_player.length);
             //slidersuivant video
             video_player.isLooping = true;
-            video_player.clip = slidersuivant.videoClip; ;
+            video_player.clip = slidersuivant.videoClip;
             video_player.Play();
 
             //slide suivant timer
