@@ -22,8 +22,8 @@ public class Consume : MonoBehaviour
 
     private void Start()
     {
-        // The score is read back from the shared Text rather than held here, so several nutrients
-        // can add to one count.
+        // The count lives in the shared Text and is read back from it, so several nutrients can
+        // add to one count.
         score = int.Parse(scoreNum.GetComponent<Text>().text);
         scoreText = scoreNum.GetComponent<Text>();
 
